@@ -1,0 +1,9 @@
+namespace Brimeto.Launcher
+{
+    internal class AttManLauncher : AbstractExcelTemplateAppLauncher
+    {
+        internal override string AppName => "AttMan";
+
+        internal override string TemplateName => "attman.xltx";
+    }
+}

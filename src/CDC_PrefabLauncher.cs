@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class CDC_PrefabLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "CDC_Prefab";
+    }
+}

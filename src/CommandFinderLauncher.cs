@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class CommandFinderLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "CommandFinder";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class DynaOneLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "DynaOne";
+    }
+}

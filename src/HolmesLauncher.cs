@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class HolmesLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "Holmes";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class InternalLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "Internal";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class LeGenLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "LeGen";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class OverRideLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "OverRide";
+    }
+}

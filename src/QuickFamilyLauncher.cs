@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class QuickFamilyLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "QuickFamily";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class SectionCreatorLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "SectionCreator";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimeto.Launcher
+{
+    internal class SheeetsLauncher : AbstractRevitAppLauncher
+    {
+        internal override string AppName => "Sheeets";
+    }
+}
