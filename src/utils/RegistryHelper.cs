@@ -80,7 +80,7 @@ namespace Brimeto.Utils
             string basename = RegistryHelper.GetBasename(path);
             Debug.Assert(String.Format("{0}/{1}", parentPath, basename).StartsWith("Software/Brimeto"), "Tried to delete a SubKey that doesn't belong to Brimeto.");
             RegistryKey registryKey = RegistryHelper.GetRegistryKey(parentPath, false, RegistryHive.CurrentUser);
-            bool missing = registryKey == null || !registryKey.GetSubKeyNames().Contains(basename);
+            bool missing = registryKey == null || !registryKey.GetSubKeyNames().Contains(basename, StringComparer.OrdinalIgnoreCase);
             bool result;
             if (missing)
             {

@@ -1,0 +1,10 @@
+namespace Brimeto.Launcher
+{
+    internal enum AppType
+    {
+        Windows,
+        CAD,
+        Revit,
+        ExcelTemplate
+    }
+}

@@ -1,0 +1,7 @@
+namespace OwnACCL
+{
+    internal class RevitInstallation
+    {
+        internal string RevitExe { get; set; }
+    }
+}
