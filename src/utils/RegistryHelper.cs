@@ -80,9 +80,8 @@ namespace Brimeto.Utils
             string basename = RegistryHelper.GetBasename(path);
             Debug.Assert(String.Format("{0}/{1}", parentPath, basename).StartsWith("Software/Brimeto"), "Tried to delete a SubKey that doesn't belong to Brimeto.");
             RegistryKey registryKey = RegistryHelper.GetRegistryKey(parentPath, false, RegistryHive.CurrentUser);
-            bool missing = registryKey == null || !registryKey.GetSubKeyNames().Contains(basename, StringComparer.OrdinalIgnoreCase);
             bool result;
-            if (missing)
+            if (registryKey == null || !registryKey.GetSubKeyNames().Contains(basename, StringComparer.OrdinalIgnoreCase))
             {
                 result = false;
             }
@@ -115,13 +114,11 @@ namespace Brimeto.Utils
             }).ToList<string>();
             string last = parts.Last<string>();
             parts.RemoveAll((string s) => string.IsNullOrWhiteSpace(s));
-            bool endsWithSeparator = string.IsNullOrWhiteSpace(last);
-            if (endsWithSeparator)
+            if (string.IsNullOrWhiteSpace(last))
             {
                 parts.Add("");
             }
-            bool hasParts = parts.Count > 0;
-            if (hasParts)
+            if (parts.Count > 0)
             {
                 parts.RemoveAt(parts.Count - 1);
             }
@@ -143,25 +140,21 @@ namespace Brimeto.Utils
 			{
 				'/'
 			});
-			bool hasPath = path != null;
-            if (hasPath)
+            if (path != null)
             {
                 subkeys = path.Split(new char[]
                 {
                     '/'
                 });
             }
-            RegistryKey rootKey = RegistryKey.OpenBaseKey(baseKey, RegistryView.Default);
-            RegistryKey result = rootKey;
+            RegistryKey result = RegistryKey.OpenBaseKey(baseKey, RegistryView.Default);
             foreach (string subkey in subkeys)
             {
                 IEnumerable<string> existing = from x in result.GetSubKeyNames()
                                              select x.ToUpperInvariant();
-                bool missing = !existing.Contains(subkey.ToUpperInvariant());
-                if (missing)
+                if (!existing.Contains(subkey.ToUpperInvariant()))
                 {
-                    bool readOnly = !writable;
-                    if (readOnly)
+                    if (!writable)
                     {
                         return null;
                     }
